@@ -40,6 +40,8 @@ namespace XamlToPng {
                     break;
                 } else if (node.Name == "Canvas") {
                     MyCanvas element = new MyCanvas();
+                    maincanvas = element;
+                    canvasnode = node;
                     element.Load(node, bSmallSize);
                     this.Content = element;
                 }
