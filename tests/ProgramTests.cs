@@ -17,7 +17,7 @@ namespace XamlToPng.Tests {
         }
 
         private string Run(string stdin, params string[] args) {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" " + string.Join(" ", args));
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" " + string.Join(" ", System.Array.ConvertAll(args, arg => "\"" + arg + "\"")));
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;
@@ -45,7 +45,7 @@ namespace XamlToPng.Tests {
         [Fact]
         public void MissingInputFileIsLoggedAndNothingPrinted() {
             string missing = Path.Combine(configHome, "missing.xaml");
-            Assert.Equal("", Run("", Path.Combine(configHome, "out.png"), "\"" + missing + "\""));
+            Assert.Equal("", Run("", Path.Combine(configHome, "out.png"), missing));
             Assert.Contains(missing, Log());
         }
 
