@@ -63,6 +63,7 @@ namespace XamlToPng {
             if (bSmallSize) {
                 Stream tmp = new MemoryStream();
                 encoder.Save(tmp);
+                tmp.Position = 0;
                 // The PNG bytes are decoded back through System.Drawing so that lines can be
                 // painted over the WPF render before saving.
                 System.Drawing.Image image = System.Drawing.Image.FromStream(tmp);
@@ -74,6 +75,9 @@ namespace XamlToPng {
                 // Image.Save without a format argument uses the decoded image's own format, which
                 // is PNG here.
                 image.Save(outfilename);
+                g.Dispose();
+                image.Dispose();
+                tmp.Dispose();
             } else {
                 using (Stream fs = File.Create(outfilename)) {
                     encoder.Save(fs);

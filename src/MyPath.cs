@@ -41,13 +41,11 @@ namespace XamlToPng {
                         case "A":
                         Size size = GetSize(strArray[i++]);
                         double rotationAngle = double.Parse(strArray[i++], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                        // The large-arc flag is taken from this token. The sweep is always
-                        // counterclockwise, and the next flag token is read only to advance past
-                        // it.
+                        // The large-arc flag comes first, then the sweep flag (1 is clockwise).
                         int swStatus = int.Parse(strArray[i++]);
                         int wide = int.Parse(strArray[i++]);
                         Point point = GetPoint(strArray[i++]);
-                        context.ArcTo(point, size, rotationAngle, swStatus == 1, SweepDirection.Counterclockwise, false, false);
+                        context.ArcTo(point, size, rotationAngle, swStatus == 1, wide == 1 ? SweepDirection.Clockwise : SweepDirection.Counterclockwise, true, false);
                         break;
                     }
                 }

@@ -65,9 +65,9 @@ namespace XamlToPng {
                 }
             }
             if (bShow && (poins != null)) {
-                // Color.FromName understands only named colours. Anything else, such as a hex
-                // string, gives an empty colour.
-                System.Drawing.Color c = System.Drawing.Color.FromName(color);
+                // ColorTranslator.FromHtml understands named colours and hex strings such as
+                // "#FF0000".
+                System.Drawing.Color c = System.Drawing.ColorTranslator.FromHtml(color);
                 System.Drawing.Pen p = new System.Drawing.Pen(c, 1);
                 int previousX = 0, previousY = 0;
                 for (int i = 0; i < poins.Count; i++) {
@@ -79,6 +79,7 @@ namespace XamlToPng {
                     previousX = x;
                     previousY = y;
                 }
+                p.Dispose();
             }
         }
     }

@@ -12,8 +12,7 @@ namespace XamlToPng {
             foreach (XmlAttribute attribute in root.Attributes) {
                 switch (attribute.Name) {
                     case "TextAlignment":
-                    // Any TextAlignment value, including "Left", is turned into centred text.
-                    element.TextAlignment = TextAlignment.Center;
+                    element.TextAlignment = (TextAlignment)System.Enum.Parse(typeof(TextAlignment), attribute.Value, true);
                     break;
                 }
             }

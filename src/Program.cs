@@ -38,9 +38,11 @@ namespace XamlToPng {
                 converter.Convert(doc, outfile);
 
             }catch(Exception ee){
-                // Every failure ends up as a log entry with only its message. Nothing is printed
-                // and the process exits normally.
+                // Every failure ends up as a log entry with only its message. The message is also
+                // printed to standard error and the process exits with code 1.
                 Log(ee.Message);
+                Console.Error.WriteLine(ee.Message);
+                Environment.ExitCode = 1;
             }
         }
 

@@ -16,19 +16,23 @@ namespace XamlToPng.Tests {
             }
         }
 
-        private string Run(string stdin, params string[] args) {
+        private string error;
+
+        private string Run(int exitCode, string stdin, params string[] args) {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" " + string.Join(" ", System.Array.ConvertAll(args, arg => "\"" + arg + "\"")));
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = configHome;
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process process = Process.Start(info)) {
                 process.StandardInput.Write(stdin);
                 process.StandardInput.Close();
                 string output = process.StandardOutput.ReadToEnd();
+                error = process.StandardError.ReadToEnd();
                 process.WaitForExit();
-                Assert.Equal(0, process.ExitCode);
+                Assert.Equal(exitCode, process.ExitCode);
                 return output;
             }
         }
@@ -39,19 +43,20 @@ namespace XamlToPng.Tests {
 
         [Fact]
         public void NoArgumentsPrintsUsage() {
-            Assert.Contains("usage: XamlToPng output-png-filename [input-xaml-filename]", Run(""));
+            Assert.Contains("usage: XamlToPng output-png-filename [input-xaml-filename]", Run(0, ""));
         }
 
         [Fact]
-        public void MissingInputFileIsLoggedAndNothingPrinted() {
+        public void MissingInputFileIsLoggedAndReported() {
             string missing = Path.Combine(configHome, "missing.xaml");
-            Assert.Equal("", Run("", Path.Combine(configHome, "out.png"), missing));
+            Assert.Equal("", Run(1, "", Path.Combine(configHome, "out.png"), missing));
+            Assert.Contains(missing, error);
             Assert.Contains(missing, Log());
         }
 
         [Fact]
         public void MalformedStandardInputIsLogged() {
-            Run("<Page Width=\"200\"", Path.Combine(configHome, "out.png"));
+            Run(1, "<Page Width=\"200\"", Path.Combine(configHome, "out.png"));
             Assert.Contains("Unexpected end of file", Log());
         }
     }
