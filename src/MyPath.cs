@@ -42,10 +42,10 @@ namespace XamlToPng {
                         Size size = GetSize(strArray[i++]);
                         double rotationAngle = double.Parse(strArray[i++], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         // The large-arc flag comes first, then the sweep flag (1 is clockwise).
-                        int swStatus = int.Parse(strArray[i++]);
-                        int wide = int.Parse(strArray[i++]);
+                        int largeArcFlag = int.Parse(strArray[i++]);
+                        int sweepFlag = int.Parse(strArray[i++]);
                         Point point = GetPoint(strArray[i++]);
-                        context.ArcTo(point, size, rotationAngle, swStatus == 1, wide == 1 ? SweepDirection.Clockwise : SweepDirection.Counterclockwise, true, false);
+                        context.ArcTo(point, size, rotationAngle, largeArcFlag == 1, sweepFlag == 1 ? SweepDirection.Clockwise : SweepDirection.Counterclockwise, true, false);
                         break;
                     }
                 }

@@ -45,7 +45,7 @@ namespace XamlToPng {
         /// coordinates are truncated toward zero.
         /// </summary>
         public void Draw(System.Drawing.Graphics g, XmlNode root) {
-            PointCollection poins = null;
+            PointCollection points = null;
             string color = "Black";
             bool bShow = false;
             foreach (XmlAttribute attribute in root.Attributes) {
@@ -56,7 +56,7 @@ namespace XamlToPng {
                     break;
 
                     case "Points":
-                    poins = GetPointCollection(attribute.Value);
+                    points = GetPointCollection(attribute.Value);
                     break;
 
                     case "Stroke":
@@ -64,15 +64,15 @@ namespace XamlToPng {
                     break;
                 }
             }
-            if (bShow && (poins != null)) {
+            if (bShow && (points != null)) {
                 // ColorTranslator.FromHtml understands named colours and hex strings such as
                 // "#FF0000".
                 System.Drawing.Color c = System.Drawing.ColorTranslator.FromHtml(color);
                 System.Drawing.Pen p = new System.Drawing.Pen(c, 1);
                 int previousX = 0, previousY = 0;
-                for (int i = 0; i < poins.Count; i++) {
-                    int x = (int)poins[i].X;
-                    int y = (int)poins[i].Y;
+                for (int i = 0; i < points.Count; i++) {
+                    int x = (int)points[i].X;
+                    int y = (int)points[i].Y;
                     if (i > 0) {
                         g.DrawLine(p, previousX, previousY, x, y);
                     }

@@ -10,10 +10,10 @@ namespace XamlToPng {
     /// Adds brush, stroke and point parsing for Shape-derived elements.
     /// </summary>
     public class MyShape : MyFrameworkElement {
-        protected BrushConverter bc;
+        protected BrushConverter brushConverter;
 
         public MyShape() {
-            bc = new BrushConverter();
+            brushConverter = new BrushConverter();
         }
 
         /// <summary>
@@ -30,11 +30,11 @@ namespace XamlToPng {
                     case "Fill":
                     // BrushConverter accepts names such as "Red" and hex forms such as "#FF0000".
                     // Any other text throws.
-                    element.Fill = (Brush)bc.ConvertFrom(attribute.Value);
+                    element.Fill = (Brush)brushConverter.ConvertFrom(attribute.Value);
                     break;
 
                     case "Stroke":
-                    element.Stroke = (Brush)bc.ConvertFrom(attribute.Value);
+                    element.Stroke = (Brush)brushConverter.ConvertFrom(attribute.Value);
                     break;
 
                     case "StrokeThickness":
