@@ -109,33 +109,26 @@ namespace XamlToPng {
 
             TransformGroup group = new TransformGroup();
             foreach (XmlNode node2 in root.FirstChild.ChildNodes) {
-                double num;
-                double num2;
-                double num3;
-                double num4;
-                double num5;
-                double num6;
-                double num7;
                 switch (node2.Name) {
                     case "ScaleTransform":
                     // Parsing with the invariant culture makes "1.5" read the same whatever locale
                     // the tool runs under.
-                    num = double.Parse(node2.Attributes["ScaleX"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    num2 = double.Parse(node2.Attributes["ScaleY"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    group.Children.Add(new ScaleTransform(num, num2));
+                    double scaleX = double.Parse(node2.Attributes["ScaleX"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    double scaleY = double.Parse(node2.Attributes["ScaleY"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    group.Children.Add(new ScaleTransform(scaleX, scaleY));
                     break;
 
                     case "TranslateTransform":
-                    num3 = double.Parse(node2.Attributes["X"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    num4 = double.Parse(node2.Attributes["Y"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    group.Children.Add(new TranslateTransform(num3, num4));
+                    double x = double.Parse(node2.Attributes["X"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    double y = double.Parse(node2.Attributes["Y"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    group.Children.Add(new TranslateTransform(x, y));
                     break;
 
                     case "RotateTransform":
-                    num5 = double.Parse(node2.Attributes["Angle"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    num6 = double.Parse(node2.Attributes["CenterX"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    num7 = double.Parse(node2.Attributes["CenterY"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    group.Children.Add(new RotateTransform(num5, num6, num7));
+                    double angle = double.Parse(node2.Attributes["Angle"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    double centerX = double.Parse(node2.Attributes["CenterX"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    double centerY = double.Parse(node2.Attributes["CenterY"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    group.Children.Add(new RotateTransform(angle, centerX, centerY));
                     break;
                 }
             }

@@ -86,15 +86,14 @@ namespace XamlToPng {
         }
 
         private XmlNode LocateMain(XmlNode root) {
-            foreach (XmlNode node2 in root.ChildNodes) {
-                if (node2.Name == "Style" && node2.Attributes[0].Value == "AllFlowsheets") {
-                    XmlNode node = node2;
+            foreach (XmlNode style in root.ChildNodes) {
+                if (style.Name == "Style" && style.Attributes[0].Value == "AllFlowsheets") {
                     // Four levels of first children are followed down from the style to the
                     // container of named canvases. Any other nesting throws here.
-                    XmlNode node3 = node.FirstChild.FirstChild.FirstChild.FirstChild;
-                    foreach (XmlNode node4 in node3.ChildNodes) {
-                        if ((node4.Attributes["Name"] != null) && (node4.Attributes["Name"].Value == "MAIN")) {
-                            return node4;
+                    XmlNode container = style.FirstChild.FirstChild.FirstChild.FirstChild;
+                    foreach (XmlNode canvas in container.ChildNodes) {
+                        if ((canvas.Attributes["Name"] != null) && (canvas.Attributes["Name"].Value == "MAIN")) {
+                            return canvas;
                         }
                     }
                 }

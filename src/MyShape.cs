@@ -116,8 +116,8 @@ namespace XamlToPng {
                     string str = node2.Attributes["Color"].Value;
                     ColorConverter converter = new ColorConverter();
                     Color color = (Color)converter.ConvertFrom(str);
-                    double num = double.Parse(node2.Attributes["Offset"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                    brush.GradientStops.Add(new GradientStop(color, num));
+                    double offset = double.Parse(node2.Attributes["Offset"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    brush.GradientStops.Add(new GradientStop(color, offset));
                 }
             }
         }
