@@ -79,8 +79,7 @@ namespace XamlToPng {
                     // The same Hidden rule as in Load applies, so both passes skip the same
                     // subtrees.
                     if ((node2.Attributes["Visibility"] == null) || (node2.Attributes["Visibility"].Value != "Hidden")) {
-                        MyCanvas canvas = new MyCanvas();
-                        canvas.Draw(g, node2);
+                        Draw(g, node2);
                     }
                     break;
                     case "Polyline":
@@ -108,7 +107,7 @@ namespace XamlToPng {
             }
 
             TransformGroup group = new TransformGroup();
-            foreach (XmlNode node2 in root.FirstChild.ChildNodes) {
+            foreach (XmlNode node2 in firstChild.ChildNodes) {
                 switch (node2.Name) {
                     case "ScaleTransform":
                     // Parsing with the invariant culture makes "1.5" read the same whatever locale

@@ -51,8 +51,8 @@ namespace XamlToPng {
         public void Save(string outfilename) {
             // If no canvas was loaded, Content is null and Measure throws.
             Canvas canvas = this.Content as Canvas;
-            canvas.Measure(new Size((int)this.Width, (int)this.Height));
-            canvas.Arrange(new Rect(new Size((int)this.Width, (int)this.Height)));
+            canvas.Measure(new Size(this.Width, this.Height));
+            canvas.Arrange(new Rect(new Size(this.Width, this.Height)));
 
             // The bitmap uses 96 DPI, so one layout unit becomes one pixel.
             RenderTargetBitmap bmp = new RenderTargetBitmap((int)canvas.ActualWidth, (int)canvas.ActualHeight, 96d, 96d, PixelFormats.Pbgra32);

@@ -113,9 +113,8 @@ namespace XamlToPng {
                 if (node2.Name == "GradientStop") {
                     // Color and Offset are both required. A missing one throws the whole
                     // conversion.
-                    string str = node2.Attributes["Color"].Value;
                     ColorConverter converter = new ColorConverter();
-                    Color color = (Color)converter.ConvertFrom(str);
+                    Color color = (Color)converter.ConvertFrom(node2.Attributes["Color"].Value);
                     double offset = double.Parse(node2.Attributes["Offset"].Value, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     brush.GradientStops.Add(new GradientStop(color, offset));
                 }

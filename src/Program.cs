@@ -76,8 +76,7 @@ namespace XamlToPng {
         /// Returns the path of the running assembly file.
         /// </summary>
         public static string GetLocation() {
-            System.Reflection.Assembly aPlugin = System.Reflection.Assembly.GetExecutingAssembly();
-            return aPlugin.Location;
+            return System.Reflection.Assembly.GetExecutingAssembly().Location;
         }
     }
 }
